@@ -169,7 +169,7 @@ public class Host
         MethodInfo method = script?.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         try
         {
-            method?.Invoke(script, arguments.Length > 0 ? arguments : null);
+            method?.Invoke(script, arguments);
         }
         catch (Exception e)
         {
@@ -187,7 +187,6 @@ public class Host
             Sprite sprite = gameObject.GetComponent<Image>()?.sprite;
             string text = gameObject.GetComponent<Text>()?.text;
             RectTransform rect = gameObject.GetComponent<RectTransform>();
-            Vector3 scale = rect.localScale;
             if (sprite != null)
             {
                 line += " sprite " + sprite.name;
@@ -196,28 +195,20 @@ public class Host
             {
                 line += " text \"" + text.Split('\n')[0].TrimEnd('\r', ' ') + "\"";
             }
-            if (rect.sizeDelta.x != 0 || rect.sizeDelta.y != 0)
-            {
-                line += " size " + Format(rect.sizeDelta.x, rect.sizeDelta.y);
-            }
-            if (rect.position.x != 0 || rect.position.y != 0 || rect.position.z != 0)
-            {
-                line += " position " + Format(rect.position.x, rect.position.y, rect.position.z);
-            }
-            if (scale.x != 1 || scale.y != 1 || scale.z != 1)
-            {
-                line += " scale " + Format(scale.x, scale.y, scale.z);
-            }
-            if (rect.eulerAngles.x != 0 || rect.eulerAngles.y != 0 || rect.eulerAngles.z != 0)
-            {
-                line += " rotation " + Format(rect.eulerAngles.x, rect.eulerAngles.y, rect.eulerAngles.z);
-            }
+            line += Field("size", 0, rect.sizeDelta.x, rect.sizeDelta.y)
+                + Field("position", 0, rect.position.x, rect.position.y, rect.position.z)
+                + Field("scale", 1, rect.localScale.x, rect.localScale.y, rect.localScale.z)
+                + Field("rotation", 0, rect.eulerAngles.x, rect.eulerAngles.y, rect.eulerAngles.z);
             output.WriteLine(line);
         }
     }
 
-    private static string Format(params float[] values)
+    private static string Field(string name, float unset, params float[] values)
     {
-        return "(" + string.Join(", ", values.Select(v => v.ToString("0.00", CultureInfo.InvariantCulture))) + ")";
+        if (values.All(v => v == unset))
+        {
+            return "";
+        }
+        return " " + name + " (" + string.Join(", ", values.Select(v => v.ToString("0.00", CultureInfo.InvariantCulture))) + ")";
     }
 }
