@@ -15,6 +15,7 @@ public class ImageParse : MonoBehaviour
 
     public Image im;
     public string url;
+    public GameObject internetPanel;
 
     private RectTransform rectTransform;
  
@@ -25,26 +26,32 @@ public class ImageParse : MonoBehaviour
         using (WWW www = new WWW(url))
         {
             yield return www;
+            if (www.error != null)
+            {
+                internetPanel.SetActive(true);
+                yield break;
+            }
             Params.prg = www.progress;
+            Texture2D texture = www.texture;
             Renderer r = GetComponent<Renderer>();
-            r.material.mainTexture = www.texture;
+            r.material.mainTexture = texture;
             im.material = r.material;
 
             float width;
 
             // Width the picture would take at full HEIGHT, e.g. 800x600 gives 448.76, which
             // exceeds WIDTH and takes the 0.7 branch.
-            width = www.texture.width * HEIGHT / www.texture.height;
+            width = texture.width * HEIGHT / texture.height;
 
             // Wider pictures are shrunk more (0.7) than narrow ones (0.8) so they stay inside the
             // frame.
             if (width < WIDTH)
             {
-                rectTransform.sizeDelta = new Vector2(www.texture.width * HEIGHT / www.texture.height * 0.8f, 269.25803f);
+                rectTransform.sizeDelta = new Vector2(texture.width * HEIGHT / texture.height * 0.8f, 269.25803f);
             }
             else
             {
-                rectTransform.sizeDelta = new Vector2(www.texture.width * HEIGHT / www.texture.height * 0.7f, 235.60075f);
+                rectTransform.sizeDelta = new Vector2(texture.width * HEIGHT / texture.height * 0.7f, 235.60075f);
             }
         }
 	}

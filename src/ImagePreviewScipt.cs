@@ -37,6 +37,7 @@ public class ImagePreviewScipt : MonoBehaviour
             returnButton.image.sprite = buttons[(Params.artNumber - 1)];
             parseScript = canvas.GetComponent<ImageParse>();
             parseScript.url = Params.link;
+            parseScript.internetPanel = internetPanel;
 
             parseScript.StartCoroutine(parseScript.Parse());
 

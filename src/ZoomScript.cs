@@ -28,14 +28,14 @@ public class ZoomScript : MonoBehaviour
             // zoom by 0.5.
             float difference = ((tZeroPrevious - tOnePrevious).magnitude - (tZero.position - tOne.position).magnitude) / 100;
 
-            // Limits are checked against zoom before this frame's step is applied.
-            if (zoom.x <= 1 && difference > 0)
+            // Limits are checked against zoom after this frame's step, which stops at the limit.
+            if (zoom.x - difference < 1 && difference > 0)
             {
-                difference = 0;
+                difference = Mathf.Max(zoom.x - 1, 0);
             }
-            if (zoom.x >= 3 && difference < 0)
+            if (zoom.x - difference > 3 && difference < 0)
             {
-                difference = 0;
+                difference = Mathf.Min(zoom.x - 3, 0);
             }
 
             zoom = new Vector3(zoom.x -= difference, zoom.y -= difference, 1);

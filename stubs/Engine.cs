@@ -156,6 +156,19 @@ namespace UnityEngine
         }
     }
 
+    public static class Mathf
+    {
+        public static float Max(float a, float b)
+        {
+            return System.Math.Max(a, b);
+        }
+
+        public static float Min(float a, float b)
+        {
+            return System.Math.Min(a, b);
+        }
+    }
+
     public static class Time
     {
         public static float deltaTime;

@@ -198,12 +198,13 @@ public class GalleryTests
     }
 
     [Fact]
-    public void PreviewOfAMissingPictureReportsTheErrorAndKeepsLoading()
+    public void PreviewOfAMissingPictureShowsTheInternetPanelInsteadOfSizingIt()
     {
         OpenGenre("click onZhivClick");
-        string all = string.Concat(Run("click ButtonClick memory"));
-        Assert.Contains("exception FileNotFoundException", all);
-        Assert.Contains("loadText active", Run("").Last());
+        string screen = Run("click ButtonClick memory").Last();
+        Assert.Contains("internetPanel active", screen);
+        Assert.DoesNotContain("size", Line(screen, "mainImage"));
+        Assert.DoesNotContain("exception", output.ToString());
     }
 
     [Fact]
