@@ -34,7 +34,7 @@ public class ImagePreviewScipt : MonoBehaviour
          if (Params.IsInternetAvailable)
             {
             // Sprites are indexed from 0 while genre numbers start at 1.
-            returnButton.image.sprite = buttons[(Params.artNumber - 1)];
+            returnButton.image.sprite = buttons[Params.artNumber - 1];
             parseScript = canvas.GetComponent<ImageParse>();
             parseScript.url = Params.link;
             parseScript.internetPanel = internetPanel;

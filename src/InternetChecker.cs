@@ -16,7 +16,7 @@ public class InternetChecker : MonoBehaviour
         {
             Params.IsInternetAvailable = false;
         }
-        else if ((Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork))
+        else if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
         {
             Params.IsInternetAvailable = true;
         }
